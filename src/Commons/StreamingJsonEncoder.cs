@@ -114,10 +114,10 @@ namespace Commons {
 				SerializeString(value.ToString(), writer);
 			}
 			else if (value is IDictionary) {
-				SerializeObject((IDictionary)value, writer);
+				return SerializeObject((IDictionary)value, writer);
 			}
 			else if (value is IEnumerable) {
-				SerializeArray((IEnumerable)value, writer);
+				return SerializeArray((IEnumerable)value, writer);
 			}
 			else {
 				return false;
