@@ -10,6 +10,7 @@ public class MainGame : MonoBehaviour {
 	public static Player player;
 	public static Billing billing;
 	public static SavedPurchase saved_purchases;
+	public static VideoOfferSystem video_offers;
 
 	void Awake() {
 		instance = this;
@@ -19,6 +20,8 @@ public class MainGame : MonoBehaviour {
 	}
 
 	void Start() {
+		video_offers = new VO_SuperSonic();
+		video_offers.Init();
 		saved_purchases = new SavedPurchase();
 		saved_purchases.Load();
 		saved_purchases.ProcessQueue();

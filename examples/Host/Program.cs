@@ -20,3 +20,4 @@ Debug.Log("Waiting circle angle: " + circle.transform.eulerAngles.z);
 Debug.Log("Stats text: " + text.text);
 Debug.Log("Animator clip time: " + animator.clipTime);
 Debug.Log("Purchases awaiting verification: " + MainGame.saved_purchases.items.Count + ", sent to billing: " + MainGame.billing.requests.Count);
+Debug.Log("Video offers available: " + MainGame.video_offers.IsAvailable() + ", for user " + IronSource.Agent.user_id);
