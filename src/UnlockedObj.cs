@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using UnityEngine;
 
 [Serializable]
@@ -84,12 +85,27 @@ public class UnlockedObj
 		return unlock_order.Contains(o_id);
 	}
 
+	/// <summary>
+	/// Each unlocked object as "id:upgrade", joined by commas, e.g. "5:0,9:2".
+	/// </summary>
 	public string ToObjGJCode()
 	{
-		return string.Empty;
+		StringBuilder sb = new StringBuilder();
+		foreach(Vector2 v in unlock_co)
+		{
+			if (sb.Length > 0) sb.Append(",");
+			sb.Append((int)v.x).Append(":").Append((int)v.y);
+		}
+		return sb.ToString();
 	}
 	
 	public void FromObjGJCode(string s)
 	{
+		unlock_co.Clear();
+		foreach(string pair in s.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] parts = pair.Split(':');
+			AddUnlockCo(int.Parse(parts[0]), int.Parse(parts[1]));
+		}
 	}
 }

@@ -57,6 +57,12 @@ public class StorageTests
 		u.AddUnlockOrder(4);
 		Assert.Equal(new List<int> { 4 }, u.unlock_order);
 		Assert.True(u.IsOrderUnlocked(4));
+
+		UnlockedObj loaded = new UnlockedObj();
+		loaded.AddUnlockCo(1);
+		loaded.FromObjGJCode(u.ToObjGJCode());
+		Assert.Equal("5:3,9:2", loaded.ToObjGJCode());
+		Assert.False(loaded.IsCoUnlocked(1));
 	}
 
 	[Fact]
