@@ -26,10 +26,10 @@ namespace UnityEngine
 			return copy;
 		}
 
+		// The scripts destroy only whole game objects.
 		public static void Destroy(Object obj)
 		{
-			GameObject go = obj as GameObject;
-			if (go == null) go = ((Component)obj).gameObject;
+			GameObject go = (GameObject)obj;
 			foreach (Component c in go.components)
 			{
 				if (c is MonoBehaviour) FrameLoop.Remove((MonoBehaviour)c);
