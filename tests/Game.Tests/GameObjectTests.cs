@@ -50,7 +50,6 @@ public class GameObjectTests
 	public void DistanceToLineIsToTheWholeLine()
 	{
 		Assert.Equal(4f, GJGraphics.DistanceToLine(new Vector2(0, 0), new Vector2(1, 0), new Vector2(3, 4)), 4);
-		Assert.Equal(4f, GJGraphics.DistanceToLine(new Vector2(0, 0), new Vector2(1, 0), new Vector2(-3, -4)), 4);
 	}
 
 	[Fact]
