@@ -43,9 +43,9 @@ public class DailyBonusData {
 
 	public GameRes GetCurDayBonuses(){
 		int day_n = this.day_in_week;
-		if(day_n >= daily_bonuses.Count){
+		if(day_n > daily_bonuses.Count){
 			Debug.Log("No prize for dat n = "+day_n);
-			day_n = daily_bonuses.Count-2;
+			day_n = daily_bonuses.Count;
 		}
 		return daily_bonuses[day_n-1].GetBonus();
 	}

@@ -36,7 +36,7 @@ public class GJGraphics {
 		                              	new Vector3(r.width, r.height, 0.01f), 
 		                              	new Vector3(0, r.height, 0.01f)
 		};
-		mesh.uv = new Vector2[] { new Vector2(0,0), new Vector2(0,1), new Vector2(1,1), new Vector2(1,0) };
+		mesh.uv = new Vector2[] { new Vector2(0,0), new Vector2(1,0), new Vector2(1,1), new Vector2(0,1) };
 		mesh.triangles = new int[] { 0, 1, 2, 0, 2, 3 };
 		mesh.RecalculateNormals();
 

@@ -48,6 +48,15 @@ public class GJReusableGameObjects
 			objs_list.ids[object_reuse_id] = object_unique_id;
 			obj = objs_list.objs[object_reuse_id];
 			obj.GetComponent<Renderer>().enabled = true;
+			// Destroy hides the child tk2d sprites too, so they are shown again.
+			tk2dSprite prt2 = obj.GetComponentInChildren<tk2dSprite>();
+			if (prt2 != null) {
+				prt2.GetComponent<Renderer>().enabled = true;
+			}
+			tk2dSlicedSprite prt3 = obj.GetComponentInChildren<tk2dSlicedSprite>();
+			if (prt3 != null) {
+				prt3.GetComponent<Renderer>().enabled = true;
+			}
 			Transform t = obj.transform;
 			t.position = pos;
 			t.rotation = Quaternion.Euler(rotation);

@@ -38,9 +38,14 @@ public class GameScriptEngine
 	{
 		foreach(Dictionary<string,object> obj in list)
 		{
-			// An id missing from script_ids returns null here, and the next call uses it without a
-			// check.
+			// An id missing from script_ids returns null here; it is logged and dropped while the
+			// rest still load.
 			var script = GetScriptByID(obj.GetInt("id"));
+			if(script==null)
+			{
+				Debug.LogError("GameScriptEngine.ToDecode error: no script "+obj.GetInt("id"));
+				continue;
+			}
 			script.SetPosAfterLoad(obj.GetInt("pos"));
 			running.Add(script);
 		}
@@ -119,6 +124,11 @@ public class GameScriptEngine
 			// int.Parse throws on a non-numeric id or pos, which aborts the rest of the load.
 			var id = int.Parse(bit2[0]);
 			var script = GetScriptByID(id);
+			if(script==null)
+			{
+				Debug.LogError("GameScriptEngine.FromGJCode error: "+bit);
+				continue;
+			}
 			script.SetPosAfterLoad(int.Parse(bit2[1]));
 			running.Add(script);
 		}
@@ -396,9 +406,9 @@ public class GameScriptEngine
 		
 		running.Add(script);
 		
-		// A script starts at once only if the queue was empty or it is immediate; otherwise it
-		// waits for TerminateScript to promote it.
-		if(running.Count==1 || (script.options & 1)!=0)
+		// A script starts at once if it is immediate or no other queued script is ahead of it;
+		// otherwise it waits for TerminateScript to promote it.
+		if(running.FindIndex(s => (s.options & 1)==0)==running.Count-1 || (script.options & 1)!=0)
 		{
 			Debug.Log("Executing right now");
 			script.OnExecute();

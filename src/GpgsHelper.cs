@@ -50,6 +50,8 @@ public class GpgsHelper
         // Skips the plugin call unless the last sign-in succeeded.
         if (IsAuthenticated) {
             PlayGamesPlatform.Instance.SignOut();
+            IsAuthenticated = false;
+            PlayerPrefs.SetInt("gpgs_enabled", 0);
         }
 
     }

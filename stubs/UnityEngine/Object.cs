@@ -23,6 +23,10 @@ namespace UnityEngine
 			{
 				if (!(c is Transform)) copy.Attach((Component)c.MemberwiseClone());
 			}
+			foreach (Transform child in source.transform.children)
+			{
+				((GameObject)Instantiate(child.gameObject, child.position, child.rotation)).transform.parent = copy.transform;
+			}
 			return copy;
 		}
 
@@ -98,10 +102,15 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		// No caller builds a hierarchy of transforms, so an object's only child is itself.
+		// The object itself first, then its children's hierarchies in order.
 		public T GetComponentInChildren<T>()
 		{
-			return GetComponent<T>();
+			T found = GetComponent<T>();
+			for (int i = 0; found == null && i < transform.children.Count; i++)
+			{
+				found = transform.children[i].gameObject.GetComponentInChildren<T>();
+			}
+			return found;
 		}
 	}
 
@@ -131,6 +140,14 @@ namespace UnityEngine
 		public Vector3 position;
 		public Quaternion rotation;
 		public Vector3 localScale = new Vector3(1, 1, 1);
+		internal readonly List<Transform> children = new List<Transform>();
+		Transform parent_transform;
+
+		public Transform parent
+		{
+			get { return parent_transform; }
+			set { parent_transform = value; value.children.Add(this); }
+		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 

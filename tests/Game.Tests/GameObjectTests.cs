@@ -16,18 +16,21 @@ public class GameObjectTests
 	public void PoolHidesReleasedObjectsAndHandsThemOutAgain()
 	{
 		GameObject prefab = Prefab("pool_prefab");
+		new GameObject("label", typeof(MeshRenderer), typeof(tk2dSprite)).transform.parent = prefab.transform;
 		GameObject a = GJReusableGameObjects.Instantiate(prefab, new Vector3(1, 2, 3), Vector3.zero, 101);
 		Assert.Equal(2, a.transform.position.y);
 		a.GetComponent<exSprite>().SetSprite(new exAtlas(), 0, false);
 
 		GJReusableGameObjects.Destroy(a, 101);
 		Assert.False(a.GetComponent<Renderer>().enabled);
+		Assert.False(a.GetComponentInChildren<tk2dSprite>().GetComponent<Renderer>().enabled);
 		Assert.Equal(-1, a.GetComponent<exSprite>().index);
 		GJReusableGameObjects.Destroy(a, 101);
 
 		GameObject b = GJReusableGameObjects.Instantiate(prefab, new Vector3(4, 5, 6), new Vector3(0, 0, 90), 102);
 		Assert.Same(a, b);
 		Assert.True(b.GetComponent<Renderer>().enabled);
+		Assert.True(b.GetComponentInChildren<tk2dSprite>().GetComponent<Renderer>().enabled);
 		Assert.Equal(90, b.transform.rotation.eulerAngles.z);
 		GameObject c = GJReusableGameObjects.Instantiate(prefab, Vector3.zero, Vector3.zero, 103);
 		Assert.NotSame(b, c);

@@ -114,9 +114,11 @@ public class StartTests : IDisposable
 		d = Bonuses(5, 4);
 		Assert.Equal(5, d.day_in_week);
 		Assert.Equal(4, d.week_in_list);
-		// No prize for a day past the list: the day before last's pool is used.
-		Assert.Contains(d.GetCurDayBonuses(), d.daily_bonuses[2].bonuses_list);
+		Assert.Contains(d.GetCurDayBonuses(), d.daily_bonuses[4].bonuses_list);
 		Assert.Same(d.daily_bonuses[4].bonuses_list[0], d.GetThisWeekBonus());
+		// No prize for a day past the list: the last day's pool is used.
+		d.daily_bonuses.RemoveAt(4);
+		Assert.Contains(d.GetCurDayBonuses(), d.daily_bonuses[3].bonuses_list);
 
 		d = Bonuses(21, 1);
 		Assert.Same(d.daily_bonuses[4].bonuses_list[1], d.GetThisWeekBonus());

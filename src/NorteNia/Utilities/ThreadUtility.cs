@@ -52,12 +52,17 @@ namespace NorteNia.Utilities {
 
 		public static void Dispose() {
 			disposing = true;
-			foreach(var kvp in workers) {
+			// Taken out under the lock, so a racing QueueAction can't change the set being stopped.
+			Dictionary<string, ThreadWorker> stopping;
+			lock(workersLock) {
+				stopping = workers;
+				workers = new Dictionary<string, ThreadWorker>();
+			}
+			foreach(var kvp in stopping) {
 				ThreadWorker worker = kvp.Value;
 				worker.AddStopSignal();
 				worker.Join();
 			}
-			workers.Clear();
 			disposing = false;
 		}
 
