@@ -141,12 +141,11 @@ namespace UnityEngine
 		public Quaternion rotation;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		internal readonly List<Transform> children = new List<Transform>();
-		Transform parent_transform;
 
+		// Only the parent's list of children is kept: GetComponentInChildren and Instantiate read it.
 		public Transform parent
 		{
-			get { return parent_transform; }
-			set { parent_transform = value; value.children.Add(this); }
+			set { value.children.Add(this); }
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
