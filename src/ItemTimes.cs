@@ -27,10 +27,10 @@ public class ItemTimes
 
 	public Dictionary<string, object> ToEncode()
 	{
-		Dictionary<string, object> dictionaries = new Dictionary<string, object>();
-		dictionaries.Add("id", this.items_id);
-		dictionaries.Add("t", this.items_time);
-		return dictionaries;
+		Dictionary<string, object> table = new Dictionary<string, object>();
+		table.Add("id", this.items_id);
+		table.Add("t", this.items_time);
+		return table;
 	}
 
 	public void ToDecode(Dictionary<string, object> table)
@@ -39,12 +39,12 @@ public class ItemTimes
 		{
 			this.items_id.Clear();
 			this.items_time.Clear();
-			ArrayList array = DictionaryExtensions.GetArray(table, "id");
-			ArrayList arrayLists = DictionaryExtensions.GetArray(table, "t");
-			for (int i = 0; i < array.Count; i++)
+			ArrayList ids = DictionaryExtensions.GetArray(table, "id");
+			ArrayList times = DictionaryExtensions.GetArray(table, "t");
+			for (int i = 0; i < ids.Count; i++)
 			{
-				this.items_id.Add(Convert.ToInt32(array[i]));
-				this.items_time.Add(Convert.ToInt32(arrayLists[i]));
+				this.items_id.Add(Convert.ToInt32(ids[i]));
+				this.items_time.Add(Convert.ToInt32(times[i]));
 			}
 		}
 	}
@@ -64,8 +64,8 @@ public class ItemTimes
 	{
 		this.items_id.Clear();
 		this.items_time.Clear();
-		int num = reader.ReadInt32();
-		for (int i = 0; i < num; i++)
+		int count = reader.ReadInt32();
+		for (int i = 0; i < count; i++)
 		{
 			this.items_id.Add(reader.ReadInt32());
 			this.items_time.Add(reader.ReadInt32());
@@ -74,34 +74,32 @@ public class ItemTimes
 
 	public string ToGJCode()
 	{
-		string str = string.Empty;
+		string code = string.Empty;
 		for (int i = 0; i < this.items_id.Count; i++)
 		{
-			if (str.Length != 0)
+			if (code.Length != 0)
 			{
-				str = string.Concat(str, "&");
+				code = string.Concat(code, "&");
 			}
-			int num = this.items_id[i];
-			int num1 = this.items_time[i];
-			str = string.Concat(str, num, "%", num1);
+			code = string.Concat(code, this.items_id[i], "%", this.items_time[i]);
 		}
-		return str;
+		return code;
 	}
 
 	public void FromGJCode(string input)
 	{
 		this.items_id.Clear();
 		this.items_time.Clear();
-		string[] strArray = input.Split(new char[] { '&' });
-		for (int i = 0; i < (int)strArray.Length; i++)
+		string[] entries = input.Split(new char[] { '&' });
+		for (int i = 0; i < entries.Length; i++)
 		{
-			string str = strArray[i];
-			if (str.Length != 0)
+			string entry = entries[i];
+			if (entry.Length != 0)
 			{
-				string[] strArrays = str.Split(new char[] { '%' });
-				UnityEngine.Debug.LogWarning(str);
-				this.items_id.Add(int.Parse(strArrays[0]));
-				this.items_time.Add(int.Parse(strArrays[1]));
+				string[] parts = entry.Split(new char[] { '%' });
+				UnityEngine.Debug.LogWarning(entry);
+				this.items_id.Add(int.Parse(parts[0]));
+				this.items_time.Add(int.Parse(parts[1]));
 			}
 		}
 	}
@@ -112,18 +110,18 @@ public class ItemTimes
 	/// </summary>
 	public int GetItemTimeLeft(int id, int n)
 	{
-		int num = 0;
+		int min_left = 0;
 		for (int i = 0; i < this.items_id.Count; i++)
 		{
 			// Time left is life_time minus the time elapsed since gain. For example, life_time
 			// 3600 gained at 1000 with the clock at 1600 leaves 3000. It is negative once expired.
-			int num1 = MainGame.game_data.GetItem(this.items_id[i]).life_time - (GJCommon.current_timestamp - this.items_time[i]);
-			if (i == 0 || num > num1)
+			int left = MainGame.game_data.GetItem(this.items_id[i]).life_time - (GJCommon.current_timestamp - this.items_time[i]);
+			if (i == 0 || min_left > left)
 			{
-				num = num1;
+				min_left = left;
 			}
 		}
-		return num;
+		return min_left;
 	}
 
 	public void AddNewItemTime(int id)
@@ -134,59 +132,57 @@ public class ItemTimes
 
 	public void RemoveItemTime(int id)
 	{
-		int num = 2147483647;
-		int num1 = -1;
-		int num2 = 0;
+		int earliest_time = int.MaxValue;
+		int idx = -1;
 		// Picks the earliest-gained entry for this id, so the oldest copy is removed first. Only a
 		// strictly smaller time replaces the choice, so on equal times the first index wins.
 		for (int i = 0; i < this.items_id.Count; i++)
 		{
-			if (this.items_id[i] == id && this.items_time[i] < num)
+			if (this.items_id[i] == id && this.items_time[i] < earliest_time)
 			{
-				num1 = num2;
-				num = this.items_time[i];
+				idx = i;
+				earliest_time = this.items_time[i];
 			}
-			num2++;
 		}
-		if (num1 == -1)
+		if (idx == -1)
 		{
 			UnityEngine.Debug.LogError(string.Concat("Couldn't find item time for item id = ", id));
 			return;
 		}
-		this.items_time.RemoveAt(num1);
-		this.items_id.RemoveAt(num1);
+		this.items_time.RemoveAt(idx);
+		this.items_id.RemoveAt(idx);
 	}
 
 	public GameRes ResToRemove()
 	{
-		GameRes gameRe = null;
-		int num = 0;
+		GameRes res = null;
+		int i = 0;
 		// The index only advances when nothing is removed, because RemoveAt shifts the next entry
 		// into the current slot.
-		while (num < this.items_id.Count)
+		while (i < this.items_id.Count)
 		{
-			if (MainGame.game_data.GetItem(this.items_id[num]).life_time - (GJCommon.current_timestamp - this.items_time[num]) <= 0)
+			if (MainGame.game_data.GetItem(this.items_id[i]).life_time - (GJCommon.current_timestamp - this.items_time[i]) <= 0)
 			{
-				if (gameRe == null)
+				if (res == null)
 				{
-					gameRe = new GameRes();
+					res = new GameRes();
 				}
-				gameRe.AddItem(this.items_id[num], 1);
+				res.AddItem(this.items_id[i], 1);
 				// If the player no longer holds this copy, it is taken back out of the result, but
 				// its timer entry is still dropped.
-				if (!MainGame.player.IsEnoughRes(gameRe))
+				if (!MainGame.player.IsEnoughRes(res))
 				{
-					gameRe.Substract(new GameRes(this.items_id[num], 1));
+					res.Substract(new GameRes(this.items_id[i], 1));
 				}
-				this.items_time.RemoveAt(num);
-				this.items_id.RemoveAt(num);
+				this.items_time.RemoveAt(i);
+				this.items_id.RemoveAt(i);
 			}
 			else
 			{
-				num++;
+				i++;
 			}
 		}
-		return gameRe;
+		return res;
 	}
 
 	public static void Update()
@@ -195,23 +191,23 @@ public class ItemTimes
 		{
 			return;
 		}
-		GameRes gameRe = MainGame.player.items_time.ResToRemove();
-		List<int> nums = new List<int>();
-		if (gameRe != null && gameRe.items.Count > 0)
+		GameRes res = MainGame.player.items_time.ResToRemove();
+		List<int> handled_ids = new List<int>();
+		if (res != null && res.items.Count > 0)
 		{
-			int num = -1;
-			foreach (ItemsCount item in gameRe.items)
+			int idx = -1;
+			foreach (ItemsCount item in res.items)
 			{
-				num++;
+				idx++;
 				if (item.count <= 0)
 				{
 					continue;
 				}
 				// An id whose pack was already handled in this pass has its remaining count
 				// zeroed, so it is neither run again nor subtracted twice.
-				if (nums.Contains(item.item.id))
+				if (handled_ids.Contains(item.item.id))
 				{
-					gameRe.items[num].count = 0;
+					res.items[idx].count = 0;
 				}
 				else
 				{
@@ -219,26 +215,26 @@ public class ItemTimes
 					{
 						continue;
 					}
-					int num1 = 1;
+					int runs = 1;
 					if (item.item.pack_use > 1)
 					{
 						if (MainGame.player.resources.GetItemsCount(item.item.id) < item.item.pack_use)
 						{
-							num1 = 0;
+							runs = 0;
 						}
-						else if (gameRe.items[num].count < item.item.pack_use)
+						else if (res.items[idx].count < item.item.pack_use)
 						{
-							gameRe.items[num].count = item.item.pack_use;
+							res.items[idx].count = item.item.pack_use;
 						}
 						else
 						{
 							// Runs the script once per whole pack. For example, 7 expired with
 							// pack_use 3 runs it 2 times.
-							num1 = Mathf.FloorToInt((float)(gameRe.items[num].count / item.item.pack_use));
+							runs = Mathf.FloorToInt(res.items[idx].count / item.item.pack_use);
 						}
-						nums.Add(item.item.id);
+						handled_ids.Add(item.item.id);
 					}
-					for (int i = 0; i < num1; i++)
+					for (int i = 0; i < runs; i++)
 					{
 						GameScriptEngine.ExecuteScriptByID(item.item.script_timer_id).check_item_use_after_end = item.item.id;
 					}
@@ -246,7 +242,7 @@ public class ItemTimes
 			}
 			// The subtraction comes after the loop so the pack checks above read counts from
 			// before this removal.
-			MainGame.player.resources.Substract(gameRe);
+			MainGame.player.resources.Substract(res);
 			if (InventoryDialog.visible)
 			{
 				InventoryDialog.Redraw(0, null);
