@@ -14,29 +14,28 @@ public class SavedPurchase
 
 	public string ToGJCode()
 	{
-		StringBuilder stringBuilder = new StringBuilder();
-		foreach (SavedPurchaseItem savedPurchaseItem in this.items)
+		StringBuilder sb = new StringBuilder();
+		foreach (SavedPurchaseItem item in this.items)
 		{
 			// Separators go only between items, so two items give "a~b" and no items give an empty
 			// string.
-			if (stringBuilder.Length > 0)
+			if (sb.Length > 0)
 			{
-				stringBuilder.Append("~");
+				sb.Append("~");
 			}
-			stringBuilder.Append(savedPurchaseItem.ToGJCode());
+			sb.Append(item.ToGJCode());
 		}
-		return stringBuilder.ToString();
+		return sb.ToString();
 	}
 
 	internal string ToJson()
 	{
-		List<Dictionary<string, object>> o = new List<Dictionary<string, object>>(this.items.Count);
-		foreach (SavedPurchaseItem savedPurchaseItem in this.items)
+		List<Dictionary<string, object>> list = new List<Dictionary<string, object>>(this.items.Count);
+		foreach (SavedPurchaseItem item in this.items)
 		{
-			o.Add(savedPurchaseItem.ToDict());
+			list.Add(item.ToDict());
 		}
-		StreamingJsonEncoder streamingJsonEncoder = new StreamingJsonEncoder();
-		return streamingJsonEncoder.Encode(o);
+		return new StreamingJsonEncoder().Encode(list);
 	}
 
 	internal void FromJson(string val)
@@ -49,13 +48,12 @@ public class SavedPurchase
 		}
 		else
 		{
-			StreamingJsonDecoder streamingJsonDecoder = new StreamingJsonDecoder();
-			ArrayList arrayList = streamingJsonDecoder.Decode(val) as ArrayList;
+			ArrayList list = new StreamingJsonDecoder().Decode(val) as ArrayList;
 			// If the text does not decode to a JSON array, the current items are kept unchanged.
-			if (arrayList != null)
+			if (list != null)
 			{
 				this.items.Clear();
-				foreach (object obj in arrayList)
+				foreach (object obj in list)
 				{
 					Dictionary<string, object> dict = (Dictionary<string, object>)obj;
 					this.items.Add(SavedPurchaseItem.FromDict(dict));
@@ -66,22 +64,19 @@ public class SavedPurchase
 
 	public void FromGJCode(string s)
 	{
-		string[] array = s.Split(new char[]
-		{
-			'~'
-		});
+		string[] codes = s.Split(new char[] { '~' });
 		this.items.Clear();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < codes.Length; i++)
 		{
 			// Empty segments from leading, trailing or doubled "~" are skipped.
-			if (array[i].Length != 0)
+			if (codes[i].Length != 0)
 			{
-				SavedPurchaseItem savedPurchaseItem = new SavedPurchaseItem();
-				savedPurchaseItem.FromGJCode(array[i]);
+				SavedPurchaseItem item = new SavedPurchaseItem();
+				item.FromGJCode(codes[i]);
 				// Duplicate order IDs keep only the first occurrence.
-				if (this.GetPurchaseByID(savedPurchaseItem.order_id) == null)
+				if (this.GetPurchaseByID(item.order_id) == null)
 				{
-					this.items.Add(savedPurchaseItem);
+					this.items.Add(item);
 				}
 			}
 		}
@@ -89,11 +84,11 @@ public class SavedPurchase
 
 	public SavedPurchaseItem GetPurchaseByID(string order_id)
 	{
-		foreach (SavedPurchaseItem savedPurchaseItem in this.items)
+		foreach (SavedPurchaseItem item in this.items)
 		{
-			if (savedPurchaseItem.order_id == order_id)
+			if (item.order_id == order_id)
 			{
-				return savedPurchaseItem;
+				return item;
 			}
 		}
 		return null;
@@ -102,23 +97,23 @@ public class SavedPurchase
 	public void Add(string order_id, string pur_body, string sig, string prod_id, SavedPrePurchase pre)
 	{
 		Debug.Log("Add Saved Purchase order_id = " + order_id);
-		SavedPurchaseItem purchaseByID = this.GetPurchaseByID(order_id);
-		if (purchaseByID != null)
+		SavedPurchaseItem item = this.GetPurchaseByID(order_id);
+		if (item != null)
 		{
 			// A repeated order only gains a pre-saved record it lacked, and is not saved again.
-			if (pre != null && purchaseByID.PreSaved == null)
+			if (pre != null && item.PreSaved == null)
 			{
-				purchaseByID.PreSaved = pre;
+				item.PreSaved = pre;
 			}
 			return;
 		}
-		purchaseByID = new SavedPurchaseItem();
-		purchaseByID.order_id = order_id;
-		purchaseByID.body = pur_body;
-		purchaseByID.pid = prod_id;
-		purchaseByID.sig = sig;
-		purchaseByID.PreSaved = pre;
-		this.items.Add(purchaseByID);
+		item = new SavedPurchaseItem();
+		item.order_id = order_id;
+		item.body = pur_body;
+		item.pid = prod_id;
+		item.sig = sig;
+		item.PreSaved = pre;
+		this.items.Add(item);
 		this.Save();
 	}
 
@@ -142,10 +137,10 @@ public class SavedPurchase
 			return;
 		}
 		Debug.Log("ProcessQueue, count = " + this.items.Count);
-		SavedPurchaseItem savedPurchaseItem = this.items[0];
+		SavedPurchaseItem item = this.items[0];
 		// An entry without an order ID or product ID cannot be verified, so it is dropped and the
 		// next one is tried. The drop is not saved here.
-		if (string.IsNullOrEmpty(savedPurchaseItem.order_id) || string.IsNullOrEmpty(savedPurchaseItem.pid))
+		if (string.IsNullOrEmpty(item.order_id) || string.IsNullOrEmpty(item.pid))
 		{
 			this.items.RemoveAt(0);
 			this.ProcessQueue();
@@ -154,29 +149,26 @@ public class SavedPurchase
 		{
 			// Only the head of the queue is sent; it stays queued until Remove is called with its
 			// order ID.
-			MainGame.billing.Verify(savedPurchaseItem.order_id, savedPurchaseItem.pid, savedPurchaseItem.body, savedPurchaseItem.sig);
+			MainGame.billing.Verify(item.order_id, item.pid, item.body, item.sig);
 		}
 	}
 
 	public SavedPurchaseItem Remove(string order_id)
 	{
 		Debug.Log("Remove Saved Purchase: " + order_id);
-		SavedPurchaseItem purchaseByID = this.GetPurchaseByID(order_id);
-		if (purchaseByID != null)
+		SavedPurchaseItem item = this.GetPurchaseByID(order_id);
+		if (item != null)
 		{
-			this.items.Remove(purchaseByID);
-			ValneLinLogger.LogWarning(this, "Removed item", purchaseByID.ToDict());
+			this.items.Remove(item);
+			ValneLinLogger.LogWarning(this, "Removed item", item.ToDict());
 		}
 		else
 		{
-			ValneLinLogger.LogWarning(this, new string[]
-			{
-				"Removed item is null"
-			});
+			ValneLinLogger.LogWarning(this, "Removed item is null");
 		}
 		// Saves even when nothing was removed.
 		this.Save();
-		return purchaseByID;
+		return item;
 	}
 
 	public List<SavedPurchaseItem> items = new List<SavedPurchaseItem>();
