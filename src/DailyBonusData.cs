@@ -35,9 +35,9 @@ public class DailyBonusData {
 	public int week_in_list {
 		get {
 			// Same 1-based wrap for weeks: week 4 gives 4 and week 5 gives 1.
-			int day_in_week = week_n % WEEK_IN_ROW;
-			if(day_in_week == 0) day_in_week = WEEK_IN_ROW;
-			return day_in_week;
+			int week_in_list = week_n % WEEK_IN_ROW;
+			if(week_in_list == 0) week_in_list = WEEK_IN_ROW;
+			return week_in_list;
 		}
 	}
 
@@ -52,7 +52,7 @@ public class DailyBonusData {
 
 	public GameRes GetThisWeekBonus(){
 		// Integer division runs before Floor, so days 1-5 give 0 and days 6-10 give 1.
-		int id = (int)Mathf.Floor((float)((day_n-1)/DAY_IN_ROW));
+		int id = (int)Mathf.Floor((day_n-1)/DAY_IN_ROW);
 		if(id >= daily_bonuses[4].bonuses_list.Count){
 			Debug.Log("No prize for dat n = "+id);
 			id = daily_bonuses[4].bonuses_list.Count-1;

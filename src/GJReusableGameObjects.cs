@@ -49,13 +49,13 @@ public class GJReusableGameObjects
 			obj = objs_list.objs[object_reuse_id];
 			obj.GetComponent<Renderer>().enabled = true;
 			// Destroy hides the child tk2d sprites too, so they are shown again.
-			tk2dSprite prt2 = obj.GetComponentInChildren<tk2dSprite>();
-			if (prt2 != null) {
-				prt2.GetComponent<Renderer>().enabled = true;
+			tk2dSprite tk2d_sprite = obj.GetComponentInChildren<tk2dSprite>();
+			if (tk2d_sprite != null) {
+				tk2d_sprite.GetComponent<Renderer>().enabled = true;
 			}
-			tk2dSlicedSprite prt3 = obj.GetComponentInChildren<tk2dSlicedSprite>();
-			if (prt3 != null) {
-				prt3.GetComponent<Renderer>().enabled = true;
+			tk2dSlicedSprite sliced_sprite = obj.GetComponentInChildren<tk2dSlicedSprite>();
+			if (sliced_sprite != null) {
+				sliced_sprite.GetComponent<Renderer>().enabled = true;
 			}
 			Transform t = obj.transform;
 			t.position = pos;
@@ -65,14 +65,14 @@ public class GJReusableGameObjects
 			// copied.
 			obj.layer = prefab.layer;
 
-			exSprite prt = obj.GetComponent<exSprite>();
-			if (prt != null) {
-				prt.ResetSprite();
-				prt.color = Color.white;
-				prt.shear = Vector2.zero;
-				prt.scale = NORMAL2;
+			exSprite ex_sprite = obj.GetComponent<exSprite>();
+			if (ex_sprite != null) {
+				ex_sprite.ResetSprite();
+				ex_sprite.color = Color.white;
+				ex_sprite.shear = Vector2.zero;
+				ex_sprite.scale = NORMAL2;
 				// Awake is called by hand so the sprite rebuilds after its fields are reset.
-				prt.Awake();
+				ex_sprite.Awake();
 			}
 			ids.Add(object_unique_id, objs_list);
 			return obj;
@@ -135,19 +135,19 @@ public class GJReusableGameObjects
 					if (dummy_obj != null) {
 						dummy_obj.GetComponent<Renderer>().enabled = false;
 
-						exSprite prt1 = dummy_obj.GetComponent<exSprite>();
-						if (prt1 != null) {
-							prt1.Clear();
+						exSprite ex_sprite = dummy_obj.GetComponent<exSprite>();
+						if (ex_sprite != null) {
+							ex_sprite.Clear();
 						}
 
-						tk2dSprite prt2 = dummy_obj.GetComponentInChildren<tk2dSprite>();
-						if (prt2 != null) {
-							prt2.GetComponent<Renderer>().enabled = false;
+						tk2dSprite tk2d_sprite = dummy_obj.GetComponentInChildren<tk2dSprite>();
+						if (tk2d_sprite != null) {
+							tk2d_sprite.GetComponent<Renderer>().enabled = false;
 						}
 
-						tk2dSlicedSprite prt3 = dummy_obj.GetComponentInChildren<tk2dSlicedSprite>();
-						if (prt3 != null) {
-							prt3.GetComponent<Renderer>().enabled = false;
+						tk2dSlicedSprite sliced_sprite = dummy_obj.GetComponentInChildren<tk2dSlicedSprite>();
+						if (sliced_sprite != null) {
+							sliced_sprite.GetComponent<Renderer>().enabled = false;
 						}
 					}
 				} catch {

@@ -30,7 +30,7 @@ public class UnlockedObj
 		if (IsCoUnlocked(co_id) == false)
 		{
 			// Level 0 is used, so this entry passes IsCoUpUnlocked only for upgrade 0 or below.
-			unlock_co.Add(new Vector2((float)co_id, 0));
+			unlock_co.Add(new Vector2(co_id, 0));
 		}
 	}
 	
@@ -53,7 +53,7 @@ public class UnlockedObj
 				return;
 			}
 		}
-		unlock_co.Add(new Vector2((float)co_id, (float)upgrade));
+		unlock_co.Add(new Vector2(co_id, upgrade));
 	}
 
 	public bool IsCoUnlocked(int co_id)

@@ -4,7 +4,7 @@ public static class tk2dUITime
 {
     static double lastRealTime = 0;
     
-    static float _deltaTime = 1.0f/(float)60;
+    static float _deltaTime = 1.0f/60;
     public static float deltaTime { get { return _deltaTime; } }
     public static void Init() {
         lastRealTime = Time.realtimeSinceStartup;
