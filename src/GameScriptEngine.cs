@@ -113,23 +113,23 @@ public class GameScriptEngine
 			// Empty pieces, such as from an empty string or a trailing '?', are skipped.
 			if(bit.Length==0)
 				continue;
-			var bit2 = bit.Split('[');
+			var parts = bit.Split('[');
 			// A piece without '[' has no pos; it is logged and dropped while the rest still load.
-			if(bit2.Length<2)
+			if(parts.Length<2)
 			{
 				Debug.LogError("GameScriptEngine.FromGJCode error: "+bit);
 				continue;
 			}
 			
 			// int.Parse throws on a non-numeric id or pos, which aborts the rest of the load.
-			var id = int.Parse(bit2[0]);
+			var id = int.Parse(parts[0]);
 			var script = GetScriptByID(id);
 			if(script==null)
 			{
 				Debug.LogError("GameScriptEngine.FromGJCode error: "+bit);
 				continue;
 			}
-			script.SetPosAfterLoad(int.Parse(bit2[1]));
+			script.SetPosAfterLoad(int.Parse(parts[1]));
 			running.Add(script);
 		}
 
