@@ -16,7 +16,7 @@ for (int frame = 0; frame < 60; frame++) {
 FrameLoop.Quit();
 
 Debug.Log("Player id: " + MainGame.player.unique_id);
-Debug.Log("Waiting circle angle: " + circle.transform.eulerAngles.z);
+Debug.Log("Waiting circle angle: " + circle.transform.rotation.eulerAngles.z);
 Debug.Log("Stats text: " + text.text);
 Debug.Log("Animator clip time: " + animator.clipTime);
 Debug.Log("Purchases awaiting verification: " + MainGame.saved_purchases.items.Count + ", sent to billing: " + MainGame.billing.requests.Count);

@@ -148,8 +148,6 @@ namespace UnityEngine
 			set { value.children.Add(this); }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
-
 		public void Rotate(Vector3 eulers)
 		{
 			rotation = Quaternion.Euler(rotation.eulerAngles + eulers);

@@ -20,7 +20,7 @@ public class ServicesTests
 		Assert.True(GpgsHelper.IsAuthenticated);
 		Assert.Equal(1, PlayerPrefs.GetInt("gpgs_enabled"));
 		GpgsHelper.SignOut();
-		Assert.False(Social.localUser.authenticated);
+		Assert.False(PlayGamesPlatform.Instance.authenticated);
 
 		Assert.False(SignIn(true));
 		Assert.False(GpgsHelper.IsAuthenticated);

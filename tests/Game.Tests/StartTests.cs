@@ -36,10 +36,10 @@ public class StartTests : IDisposable
 		circle.speed = 90f;
 		FrameLoop.Frame(0.25f);
 		FrameLoop.Frame(0.25f);
-		Assert.Equal(45f, circle.transform.eulerAngles.z, 3);
+		Assert.Equal(45f, circle.transform.rotation.eulerAngles.z, 3);
 		circle.SetActive(false);
 		FrameLoop.Frame(0.25f);
-		Assert.Equal(45f, circle.transform.eulerAngles.z, 3);
+		Assert.Equal(45f, circle.transform.rotation.eulerAngles.z, 3);
 		Assert.False(circle.gameObject.activeSelf);
 	}
 
